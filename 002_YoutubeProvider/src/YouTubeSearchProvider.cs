@@ -139,6 +139,8 @@ namespace YoutubeProvider
                 HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
                 StreamReader sr = new StreamReader(resp.GetResponseStream());
                 string results = sr.ReadToEnd();
+                // Closing each response frees its connection for the next request.
+                resp.Close();
                 int startIndex;
                 int endIndex;
 
@@ -213,6 +215,7 @@ namespace YoutubeProvider
                 } while (length > 0 && _isDownloading);
 
                 fs.Close();
+                resp.Close();
                 _isDownloading = false;
                 return folderPath + title + ".mp4";
             }
@@ -455,6 +458,7 @@ namespace YoutubeProvider
                             {
                                 HttpWebResponse hwresp = resp as HttpWebResponse;
                                 xdDoc.Load(new StringReader(new StreamReader(hwresp.GetResponseStream()).ReadToEnd()));
+                                hwresp.Close();
                             }
                         }
                         catch (WebException)
@@ -517,6 +521,7 @@ namespace YoutubeProvider
                     HttpWebResponse resp = req.GetResponse() as HttpWebResponse;
 
                     xdDoc.Load(new StringReader(new StreamReader(resp.GetResponseStream()).ReadToEnd()));
+                    resp.Close();
 
                     XmlNamespaceManager nsmRnd = new XmlNamespaceManager(xdDoc.NameTable);
                     nsmRnd.AddNamespace("ns", "http://www.w3.org/2005/Atom");
