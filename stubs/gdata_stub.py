@@ -5,6 +5,7 @@ It serves, from the catalogue in videos.json beside it, what the provider and th
 the Atom feeds (keyword search, standard feeds, single video, related videos), the watch page
 with its download token, the video bytes (get_video) and generated PNG thumbnails. Requests come
 through http_proxy as absolute URLs, or as plain paths; either way they are routed by path.
+A catalogue entry without a duration (a live stream) gets no yt:duration element.
 
 Usage: python3 gdata_stub.py [PORT]   (listens on 127.0.0.1, port 8642 by default)
 """
@@ -55,11 +56,12 @@ def entry(v, root=False):
             '<link rel="http://gdata.youtube.com/schemas/2007#video.responses" href="%s%s/responses?v=2"/>'
             '<author><name>%s</name></author>'
             '<media:group><media:title>%s</media:title><media:keywords>%s</media:keywords>%s'
-            '<yt:duration seconds="%d"/></media:group>'
+            '%s</media:group>'
             '<gd:rating average="%s" max="5" min="1"/><yt:statistics viewCount="%d"/></entry>') % (
         " " + NAMESPACES if root else "", FEED_HOST, vid, v["published"], escape(v["title"]), vid,
         FEED_HOST, vid, FEED_HOST, vid, escape(v["author"]), escape(v["title"]),
-        escape(", ".join(v["keywords"])), thumbs, v["duration"], v["rating"], v["views"])
+        escape(", ".join(v["keywords"])), thumbs,
+        '<yt:duration seconds="%d"/>' % v["duration"] if "duration" in v else "", v["rating"], v["views"])
 
 
 def feed(title, videos, query):
@@ -108,7 +110,7 @@ class Handler(BaseHTTPRequestHandler):
             return self.send(200, "text/html", (
                 '<html><head><meta name="title" content="%s">\n</head><body><script>\n'
                 'var fullscreenUrl = "/watch_fullscreen?fs=1&t=%s&video_id=%s&l=%d&sk=1";\n'
-                '</script></body></html>\n') % (v["title"], token(v["id"]), v["id"], v["duration"]))
+                '</script></body></html>\n') % (v["title"], token(v["id"]), v["id"], v.get("duration", 0)))
         if parts == ["get_video"]:
             v = BY_ID.get(query.get("video_id", [""])[0])
             if v is None:

@@ -6,7 +6,7 @@ namespace YoutubeProvider {
 
         /// <summary>
         /// Parses "key=value;key=value"; returns null for null or empty input, and the first value
-        /// wins for duplicate keys.
+        /// wins for duplicate keys. A pair without a key or a value is skipped.
         /// </summary>
         public static Dictionary<String, String> Deserialize(string selections) {
             if (!String.IsNullOrEmpty(selections)) {
@@ -14,9 +14,8 @@ namespace YoutubeProvider {
                 string[] pairs = selections.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
                 foreach (var pair in pairs) {
-                    // A pair without a value leaves one item, so indexing subItems[1] throws.
                     string[] subItems = pair.Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
-                    if (!keyedVlaues.ContainsKey(subItems[0]))
+                    if (subItems.Length > 1 && !keyedVlaues.ContainsKey(subItems[0]))
                         keyedVlaues.Add(subItems[0], subItems[1]);
                 }
                 return keyedVlaues;

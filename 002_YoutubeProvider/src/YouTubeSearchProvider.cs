@@ -20,6 +20,7 @@ namespace YoutubeProvider
         private long StartPosition;
         private int toDownload;//how much more videos need to be downloaded
         private int downloaded;//how much videos have been downloaded (the current start index)
+        private readonly object searchLock = new object();//serializes searches over the paging fields
 
         private static readonly List<KeyValuePair<string, string>> urlFeeds
             = new List<KeyValuePair<string, string>>
@@ -121,6 +122,8 @@ namespace YoutubeProvider
         /// <returns></returns>
         public string DownloadVideo(YoutubeFields entry, string folderPath)
         {
+            HttpWebResponse resp = null;
+            FileStream fs = null;
             // Any failure while fetching or writing returns an empty string instead of a path.
             try
             {
@@ -136,7 +139,7 @@ namespace YoutubeProvider
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(entry.youtubeURI);
                 req.Method = "GET";
                 req.Credentials = CredentialCache.DefaultCredentials;
-                HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
+                resp = (HttpWebResponse)req.GetResponse();
                 StreamReader sr = new StreamReader(resp.GetResponseStream());
                 string results = sr.ReadToEnd();
                 // Closing each response frees its connection for the next request.
@@ -185,12 +188,12 @@ namespace YoutubeProvider
                 byte[] downBuffer = new byte[bytesToDownload];
                 Stream s = resp.GetResponseStream();
                 long length;
-                // Replaces characters not allowed in file names so the title can form the file
-                // name.
-                title = Regex.Replace(title, "[\\/:*?\"<>|]", " ");
+                // Replaces characters not allowed in file names, both path separators among them,
+                // so the title forms a file name inside folderPath.
+                title = Regex.Replace(title, "[\\\\/:*?\"<>|]", " ");
 
                 // folderPath is joined as plain text, so it must end with a separator.
-                FileStream fs = new FileStream(folderPath + title + ".mp4", FileMode.Create);
+                fs = new FileStream(folderPath + title + ".mp4", FileMode.Create);
                 EndPosition = fileSize;
 
                 do
@@ -222,7 +225,14 @@ namespace YoutubeProvider
             catch (Exception ex)
             {
                 Debug.WriteLine(ex.Message);
+                _isDownloading = false;
                 return string.Empty;
+            }
+            finally
+            {
+                // Also on failure, so the file is not left locked and the connection is freed.
+                if (fs != null) fs.Close();
+                if (resp != null) resp.Close();
             }
         }
 
@@ -233,8 +243,8 @@ namespace YoutubeProvider
         public int GetCurrentPercentage()
         {
             // Multiplies before dividing, e.g. 4096 of 8192 bytes gives 50; returns 0 while the
-            // size is unknown.
-            if (fileSize != 0)
+            // size is unknown (no content length gives -1).
+            if (fileSize > 0)
                 return (int)(((double)(this.StartPosition * 100)) / ((double)this.fileSize));
             else return 0;
         }
@@ -273,9 +283,8 @@ namespace YoutubeProvider
 
                     if (!string.IsNullOrEmpty(field.youtubeURI))
                     {
-                        // Takes everything after the last "?v=", so any parameters after the id
-                        // stay in videoID.
-                        field.videoID = field.youtubeURI.Substring(field.youtubeURI.LastIndexOf("?v=") + "?v=".Length);
+                        // Takes what follows the last "?v=" up to the next parameter, if any.
+                        field.videoID = field.youtubeURI.Substring(field.youtubeURI.LastIndexOf("?v=") + "?v=".Length).Split('&')[0];
                         Debug.Assert(!string.IsNullOrEmpty(field.videoID), "Video ID is not parsed properly");
                     }
 
@@ -364,9 +373,9 @@ namespace YoutubeProvider
 
                 XmlNode xn2 = node.SelectSingleNode("media:group", nsmMedia);
                 int timeduration = 0;
-                // Not guarded like the other fields: a missing media:group or duration throws a
-                // NullReferenceException, which the XPathException catch does not handle.
-                field.duration = int.TryParse(xn2.SelectSingleNode("yt:duration/attribute::seconds", nsmYt).Value, out timeduration) ? timeduration : 0;
+                // A missing media:group or duration (a live stream has none) gives 0.
+                xn2 = xn2 != null ? xn2.SelectSingleNode("yt:duration/attribute::seconds", nsmYt) : null;
+                field.duration = xn2 != null && int.TryParse(xn2.Value, out timeduration) ? timeduration : 0;
                 return field;
             }
             catch (XPathException)
@@ -385,9 +394,8 @@ namespace YoutubeProvider
         /// <returns></returns>
         public List<YoutubeFields> SearchVideos(string url, SEARCHTYPE type, int max)
         {
-            // Each call locks a fresh object, so concurrent searches are not serialized against
-            // each other.
-            lock (new object())
+            // Concurrent searches wait for each other, as they share the paging fields.
+            lock (searchLock)
             {
                 int maxResults = max;
                 XmlDocument xdDoc = new XmlDocument();
@@ -449,16 +457,16 @@ namespace YoutubeProvider
 
                         HttpWebRequest req = WebRequest.Create(parsedUri) as HttpWebRequest;
                         req.Method = "GET";
-                        // A failed request leaves xdDoc holding the previous page (or nothing), so
-                        // its entries may be read again or the loop ends on zero entries.
+                        // A failed request leaves xdDoc empty, so the loop ends on zero entries.
+                        xdDoc.RemoveAll();
                         try
                         {
                             WebResponse resp = req.GetResponse();
                             if (resp != null)
                             {
                                 HttpWebResponse hwresp = resp as HttpWebResponse;
-                                xdDoc.Load(new StringReader(new StreamReader(hwresp.GetResponseStream()).ReadToEnd()));
-                                hwresp.Close();
+                                using (hwresp)
+                                    xdDoc.Load(new StringReader(new StreamReader(hwresp.GetResponseStream()).ReadToEnd()));
                             }
                         }
                         catch (WebException)
@@ -520,8 +528,8 @@ namespace YoutubeProvider
                     HttpWebRequest req = WebRequest.Create("http://gdata.youtube.com/feeds/api/videos/" + videoID) as HttpWebRequest;
                     HttpWebResponse resp = req.GetResponse() as HttpWebResponse;
 
-                    xdDoc.Load(new StringReader(new StreamReader(resp.GetResponseStream()).ReadToEnd()));
-                    resp.Close();
+                    using (resp)
+                        xdDoc.Load(new StringReader(new StreamReader(resp.GetResponseStream()).ReadToEnd()));
 
                     XmlNamespaceManager nsmRnd = new XmlNamespaceManager(xdDoc.NameTable);
                     nsmRnd.AddNamespace("ns", "http://www.w3.org/2005/Atom");

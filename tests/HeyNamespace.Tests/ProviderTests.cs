@@ -65,7 +65,7 @@ namespace HeyNamespace.Tests
         public void StandardAndParameterizedFeedsAreRead()
         {
             List<YoutubeFields> viewed = provider.SearchVideos(YouTubeSearchProvider.UrlVideo("most_viewed"), SEARCHTYPE.searchStandardFeed, 50);
-            Assert.Equal(10, viewed.Count);
+            Assert.Equal(11, viewed.Count);
             Assert.Equal(viewed.OrderByDescending(v => v.statistics).Select(v => v.videoID), viewed.Select(v => v.videoID));
 
             YoutubeFields guitar = viewed.First();
@@ -83,6 +83,11 @@ namespace HeyNamespace.Tests
             Assert.Equal("http://gdata.youtube.com/feeds/api/videos/pQ8vW2mZr5B/related?v=2", video.urlRelated);
 
             Assert.True(provider.GetVideoInformation("unknown0000").fError);
+
+            YoutubeFields live = provider.GetVideoInformation("wE4sK8dLx5M");
+            Assert.False(live.fError);
+            Assert.Equal(0, live.duration);
+            Assert.Equal("wE4sK8dLx5M", live.videoID);
         }
 
         [Fact]
@@ -101,6 +106,9 @@ namespace HeyNamespace.Tests
             Assert.Same(video, provider.CurrentlyDownloadingField);
 
             Assert.Equal(string.Empty, provider.DownloadVideo(provider.GetVideoInformation("unknown0000"), folder));
+
+            Assert.Equal(folder + "Rock Pop Night.mp4", provider.DownloadVideo(provider.GetVideoInformation("wE4sK8dLx5M"), folder));
+            Assert.Equal(new[] { folder + "Road Bike Repair Basics.mp4", folder + "Rock Pop Night.mp4" }, Directory.GetFiles(folder).OrderBy(f => f));
             Directory.Delete(folder, true);
         }
 
@@ -110,6 +118,7 @@ namespace HeyNamespace.Tests
             Dictionary<string, string> pairs = KeyedSeralizer.Deserialize("orderby=viewCount;time=today;orderby=rating");
             Assert.Equal(new Dictionary<string, string> { { "orderby", "viewCount" }, { "time", "today" } }, pairs);
             Assert.Null(KeyedSeralizer.Deserialize(""));
+            Assert.Equal(new Dictionary<string, string> { { "time", "today" } }, KeyedSeralizer.Deserialize("orderby=;time=today;safesearch"));
         }
     }
 }
