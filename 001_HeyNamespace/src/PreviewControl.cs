@@ -74,7 +74,7 @@ namespace HeyNamespace
             try
             {
                 // The flag is cleared before loading so pictureBox_Paint skips its border drawing
-                // until LoadCompleted fires for this load.
+                // until this load is done: set here for a synchronous load, else by LoadCompleted.
                 pictureBox.WaitOnLoad = false;
                 _pictureLoadCompleted = false;
                 // With fWaitForImage the first thumbnail is fetched synchronously and blocks the
@@ -83,6 +83,8 @@ namespace HeyNamespace
                 if (fWaitForImage)
                     pictureBox.Load(youtubeFields.ThumbnailInfoList[0].url); else
                     pictureBox.LoadAsync(youtubeFields.ThumbnailInfoList[0].url); // loads the content of an image asynchronously
+                if (fWaitForImage)
+                    _pictureLoadCompleted = true;
 
                 ctrl_toolTip.SetToolTip(this.pictureBox, youtubeFields.comments);
                 textBoxCaption.Text = youtubeFields.comments;
@@ -442,7 +444,8 @@ namespace HeyNamespace
                 ctrl_statistics.Text = "Play video";
                 FontStyle fs = ctrl_statistics.Font.Style;
                 fs |= FontStyle.Underline;
-                ctrl_statistics.Font = new Font(ctrl_statistics.Font, fs);
+                if (fs != ctrl_statistics.Font.Style)
+                    ctrl_statistics.Font = new Font(ctrl_statistics.Font, fs);
                 ctrl_statistics.Visible = true;
 
 
@@ -556,10 +559,10 @@ namespace HeyNamespace
             }
             int j2 = 3;
             Color backgroundColor = IsVideoSelected && (IsModeVideoPreview == true) ? SystemColors.ControlLight : SystemColors.Window;
-            // The frame takes the last three entries before the trailing Color.Empty entries
-            // (colors.Length - 1 - 3 = 2 for six colours), and each ring first clears its band
+            // The frame takes the last three entries before the two trailing Color.Empty entries
+            // (colors.Length - 2 - 3 = 1 for six colours), and each ring first clears its band
             // with the background colour.
-            for (i = 0, j = colors.Length - 1 - j2; i < j2; ++i, ++j)
+            for (i = 0, j = colors.Length - 2 - j2; i < j2; ++i, ++j)
             {
                 pen.Color = backgroundColor;
                 graphics.DrawLine(pen, rect.Left - i - 1, rect.Top - i - 1, rect.Left + pictureBox.Right, rect.Top - i - 1);

@@ -161,9 +161,9 @@ namespace HeyNamespace
                 MyOptions.Add(selectOption);
             }
 
-            // The click handler is attached only after the items are filled in. Populating the
-            // list therefore does not trigger SetTabValues.
-            this.ctrlo_OptionsList.Click += new System.EventHandler(this.ctrlo_OptionsList_Click);
+            // The handler is attached only after the items are filled in. Populating the list
+            // therefore does not trigger SetTabValues; a selection by mouse or keys does.
+            this.ctrlo_OptionsList.SelectedIndexChanged += new System.EventHandler(this.ctrlo_OptionsList_Click);
             foreach (UIOptionDescription ui in MyOptions)
                 ctrlo_OptionsList.Items.Add(ui._Text);
 
@@ -216,6 +216,8 @@ namespace HeyNamespace
             // Layout is suspended while the old buttons are cleared and new ones are added, and it
             // is resumed once after the loop.
             ctrlo_OptionsSelectPanel.SuspendLayout();
+            while (ctrlo_OptionsSelectPanel.Controls.Count > 0)
+                ctrlo_OptionsSelectPanel.Controls[0].Dispose();
             ctrlo_OptionsSelectPanel.Controls.Clear();
 
             int index = 0;

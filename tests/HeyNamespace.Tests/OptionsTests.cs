@@ -43,10 +43,8 @@ namespace HeyNamespace.Tests
                 StubService.Click(buttons[0]);
                 Assert.Equal("Search will be exact on text", StubService.Field<TextBox>(dialog, "ctrlo_Description").Text);
                 list.SelectedIndex = 2;
-                StubService.Click(list);
                 Assert.Equal("Relevance", panel.Controls[0].Text);
                 list.SelectedIndex = 0;
-                StubService.Click(list);
 
                 Assert.True(((RadioButton)panel.Controls[0]).Checked);
                 Assert.Equal("searchtype=exact;safesearch=moderate;orderby=relevance;time=all_time", Selection(dialog));
