@@ -218,7 +218,6 @@ namespace YoutubeProvider
                 } while (length > 0 && _isDownloading);
 
                 fs.Close();
-                resp.Close();
                 _isDownloading = false;
                 return folderPath + title + ".mp4";
             }
