@@ -94,7 +94,7 @@ namespace HeyNamespace
                 XmlNode possibleValueNode = no.SelectSingleNode("values");
                 XmlNode titleNode = no.SelectSingleNode("title");
                 // -1 means "no preset matched yet", so the XML default should be used.
-                int iDefar = -1;
+                int iSelected = -1;
                 
                 string selectSetValue = titleNode.Attributes["setvalue"].Value;
                 // Title text, setvalue and description must all be non-empty for every option.
@@ -108,17 +108,16 @@ namespace HeyNamespace
                 string defaultKvSet = string.Empty;
                 if (valueSelections != null)
                 {
-                    KeyList<string, string> kvProper = valueSelections;
                     // Only pairs whose key equals this option's setvalue are considered; this key
                     // comparison is case-sensitive. When a key appears more than once, the first
                     // pair is used.
-                    var kvProperSel = (from sel in kvProper
-                                       where sel.Key == selectSetValue
-                                       select sel.Value);
+                    var presetValues = (from sel in valueSelections
+                                        where sel.Key == selectSetValue
+                                        select sel.Value);
 
-                    if (kvProperSel.Any())
+                    if (presetValues.Any())
                     {
-                        defaultKvSet = kvProperSel.First();
+                        defaultKvSet = presetValues.First();
                     }
                 }
 
@@ -144,7 +143,7 @@ namespace HeyNamespace
                         // "viewCount". If several values matched, the last one would win.
                         if (string.Compare(vNo.Attributes["setvalue"].Value, defaultKvSet, true) == 0)
                         {
-                            int.TryParse(vNo.Attributes["valueindex"].Value, out iDefar);
+                            int.TryParse(vNo.Attributes["valueindex"].Value, out iSelected);
                         }
                     }
                     selectOption.possibleValues.Add(selectable);
@@ -153,17 +152,17 @@ namespace HeyNamespace
                 // No preset value matched this option's values, so fall back to the XML "selected"
                 // attribute. For example, with no "time" key passed in, Time uses selected='3',
                 // which is Any Time.
-                if (iDefar == -1)
+                if (iSelected == -1)
                 {
-                    int.TryParse(possibleValueNode.Attributes["selected"].Value, out iDefar);
+                    int.TryParse(possibleValueNode.Attributes["selected"].Value, out iSelected);
                 }
-                selectOption.iSelected = iDefar;
+                selectOption.iSelected = iSelected;
                 MyOptions.Add(selectOption);
             }
 
             // The handler is attached only after the items are filled in. Populating the list
             // therefore does not trigger SetTabValues; a selection by mouse or keys does.
-            this.ctrlo_OptionsList.SelectedIndexChanged += new System.EventHandler(this.ctrlo_OptionsList_Click);
+            this.ctrlo_OptionsList.SelectedIndexChanged += new System.EventHandler(this.ctrlo_OptionsList_SelectedIndexChanged);
             foreach (UIOptionDescription ui in MyOptions)
                 ctrlo_OptionsList.Items.Add(ui._Text);
 
@@ -175,7 +174,7 @@ namespace HeyNamespace
             this.SetTabValues(firstOption);
         }
 
-        private void ctrlo_OptionsList_Click(object sender, EventArgs e)
+        private void ctrlo_OptionsList_SelectedIndexChanged(object sender, EventArgs e)
         {
             string uiInItem = ctrlo_OptionsList.SelectedItem.ToString();
             SetTabValues(uiInItem);
