@@ -99,8 +99,7 @@ namespace HeyNamespace
                 // The view count goes through decimal for "#,#" grouping in the current culture,
                 // for example 1234567 gives "1,234,567" under en-US. A count of zero formats to an
                 // empty string.
-                decimal ctrl_text = (decimal)youtubeFields.statistics;
-                this.ctrl_statistics.Text = ctrl_text.ToString("#,#", Thread.CurrentThread.CurrentCulture);
+                this.ctrl_statistics.Text = ((decimal)youtubeFields.statistics).ToString("#,#", Thread.CurrentThread.CurrentCulture);
                 // Ratings above 4 get five stars, each lower whole step drops one, and a rating of
                 // 0 or below gets no stars.
                 if (youtubeFields.rating > 4)
