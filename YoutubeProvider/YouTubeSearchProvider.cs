@@ -244,7 +244,7 @@ namespace YoutubeProvider
             // Multiplies before dividing, e.g. 4096 of 8192 bytes gives 50; returns 0 while the
             // size is unknown (no content length gives -1).
             if (fileSize > 0)
-                return (int)(((double)(this.StartPosition * 100)) / ((double)this.fileSize));
+                return (int)((double)(this.StartPosition * 100) / this.fileSize);
             else return 0;
         }
 
@@ -260,8 +260,8 @@ namespace YoutubeProvider
             {
                 // "ns" is bound to the entry's own namespace so the same reader works for any feed
                 // document.
-                XmlNamespaceManager nsmRnd = new XmlNamespaceManager(nt);
-                nsmRnd.AddNamespace("ns", node.NamespaceURI);
+                XmlNamespaceManager nsmAtom = new XmlNamespaceManager(nt);
+                nsmAtom.AddNamespace("ns", node.NamespaceURI);
 
                 XmlNamespaceManager nsmMedia = new XmlNamespaceManager(nt);
                 nsmMedia.AddNamespace("media", "http://search.yahoo.com/mrss/");
@@ -275,9 +275,8 @@ namespace YoutubeProvider
                 try
                 {
                     XmlNode xn;
-                    xn = null;
 
-                    xn = node.SelectSingleNode("ns:link[@rel='alternate']/attribute::href", nsmRnd);
+                    xn = node.SelectSingleNode("ns:link[@rel='alternate']/attribute::href", nsmAtom);
                     field.youtubeURI = xn != null ? xn.Value : string.Empty;
 
                     if (!string.IsNullOrEmpty(field.youtubeURI))
@@ -287,15 +286,12 @@ namespace YoutubeProvider
                         Debug.Assert(!string.IsNullOrEmpty(field.videoID), "Video ID is not parsed properly");
                     }
 
-                    xn = null;
-                    xn = node.SelectSingleNode("ns:link[@rel='http://gdata.youtube.com/schemas/2007#video.related']/attribute::href", nsmRnd);
+                    xn = node.SelectSingleNode("ns:link[@rel='http://gdata.youtube.com/schemas/2007#video.related']/attribute::href", nsmAtom);
                     field.urlRelated = xn != null ? xn.Value : string.Empty;
                     
-                    xn = null;
-                    xn = node.SelectSingleNode("ns:link[@rel='http://gdata.youtube.com/schemas/2007#video.responses']/attribute::href", nsmRnd);
+                    xn = node.SelectSingleNode("ns:link[@rel='http://gdata.youtube.com/schemas/2007#video.responses']/attribute::href", nsmAtom);
                     field.urlResponses = xn != null ? xn.Value : string.Empty;
 
-                    xn = null;
                     XmlNodeList thumbnails = node.SelectNodes("media:group/media:thumbnail", nsmMedia);
                     foreach (XmlNode n in thumbnails)
                     {
@@ -317,12 +313,10 @@ namespace YoutubeProvider
                         field.ThumbnailInfoList.Add(ti);
                     }
 
-                    xn = null;
-                    xn = node.SelectSingleNode("ns:title", nsmRnd);
+                    xn = node.SelectSingleNode("ns:title", nsmAtom);
                     // The entry title is stored in comments.
                     field.comments = xn != null ? xn.InnerText : string.Empty;
 
-                    xn = null;
                     xn = node.SelectSingleNode("media:group/media:keywords", nsmMedia);
                     field.csvKeywords = xn != null ? xn.InnerText : string.Empty;
                 }
@@ -333,12 +327,12 @@ namespace YoutubeProvider
                 {
                     XmlNode xn = node.SelectSingleNode("gd:rating/attribute::average", nsmGD);
                     // -1 means no rating; e.g. an average of 3.2 becomes 4 by Math.Ceiling.
-                    float ftype = -1;
+                    float average = -1;
                     if (xn != null)
-                        float.TryParse(xn.Value, out ftype);
+                        float.TryParse(xn.Value, out average);
 
                     // Also yields -1 when the feed average is exactly -1.
-                    field.rating = ftype != -1 ? Convert.ToInt32(Math.Ceiling(ftype)) : field.rating = -1;
+                    field.rating = average != -1 ? Convert.ToInt32(Math.Ceiling(average)) : -1;
                 }
                 catch
                 {
@@ -346,7 +340,7 @@ namespace YoutubeProvider
                 }
                 try
                 {
-                    XmlNode xn = node.SelectSingleNode("ns:author/ns:name", nsmRnd);
+                    XmlNode xn = node.SelectSingleNode("ns:author/ns:name", nsmAtom);
                     field.author = xn == null ? string.Empty : xn.InnerText;
                 }
                 catch
@@ -359,9 +353,9 @@ namespace YoutubeProvider
                     XmlNode xn = node.SelectSingleNode("yt:statistics/attribute::viewCount", nsmYt);
                     if (xn != null)
                     {
-                        double ftype = 0;
-                        double.TryParse(xn.Value, out ftype);
-                        field.statistics = ftype;
+                        double viewCount = 0;
+                        double.TryParse(xn.Value, out viewCount);
+                        field.statistics = viewCount;
                     }
                     else field.statistics = 0;
                 }
@@ -396,7 +390,6 @@ namespace YoutubeProvider
             // Concurrent searches wait for each other, as they share the paging fields.
             lock (searchLock)
             {
-                int maxResults = max;
                 XmlDocument xdDoc = new XmlDocument();
                 xdDoc.XmlResolver = null;
                 List<YoutubeFields> vidsFeed = new List<YoutubeFields>();
@@ -406,7 +399,7 @@ namespace YoutubeProvider
                     _isSearching = true;
 
                     Uri parsedUri = null;
-                    toDownload = maxResults;
+                    toDownload = max;
                     downloaded = 0;
 
                     // Loops page by page until a short page is requested, the feed returns no
@@ -442,7 +435,7 @@ namespace YoutubeProvider
                                 }
                                 // Can go negative when max is not a multiple of 50, e.g. max 120
                                 // leaves -30 after the third page, which ends the loop below.
-                                toDownload = maxResults - downloaded;
+                                toDownload = max - downloaded;
                             }
                         }
                         else
@@ -463,9 +456,8 @@ namespace YoutubeProvider
                             WebResponse resp = req.GetResponse();
                             if (resp != null)
                             {
-                                HttpWebResponse hwresp = resp as HttpWebResponse;
-                                using (hwresp)
-                                    xdDoc.Load(new StringReader(new StreamReader(hwresp.GetResponseStream()).ReadToEnd()));
+                                using (resp)
+                                    xdDoc.Load(new StringReader(new StreamReader(resp.GetResponseStream()).ReadToEnd()));
                             }
                         }
                         catch (WebException)
@@ -474,11 +466,11 @@ namespace YoutubeProvider
                         catch
                         { }
 
-                        XmlNamespaceManager nsmRnd = new XmlNamespaceManager(xdDoc.NameTable);
-                        nsmRnd.AddNamespace("ns", "http://www.w3.org/2005/Atom");
+                        XmlNamespaceManager nsmAtom = new XmlNamespaceManager(xdDoc.NameTable);
+                        nsmAtom.AddNamespace("ns", "http://www.w3.org/2005/Atom");
 
 
-                        XmlNodeList node = xdDoc.SelectNodes(entryNodesXpath, nsmRnd);
+                        XmlNodeList node = xdDoc.SelectNodes(entryNodesXpath, nsmAtom);
                         //no more results
 
                         if (node.Count == 0)
@@ -530,12 +522,12 @@ namespace YoutubeProvider
                     using (resp)
                         xdDoc.Load(new StringReader(new StreamReader(resp.GetResponseStream()).ReadToEnd()));
 
-                    XmlNamespaceManager nsmRnd = new XmlNamespaceManager(xdDoc.NameTable);
-                    nsmRnd.AddNamespace("ns", "http://www.w3.org/2005/Atom");
+                    XmlNamespaceManager nsmAtom = new XmlNamespaceManager(xdDoc.NameTable);
+                    nsmAtom.AddNamespace("ns", "http://www.w3.org/2005/Atom");
 
                     // Takes the first Atom entry; a null node makes ReadSingleVideo throw into the
                     // catch.
-                    XmlNode node = xdDoc.SelectSingleNode(entryNodesXpath, nsmRnd);
+                    XmlNode node = xdDoc.SelectSingleNode(entryNodesXpath, nsmAtom);
                     field = ReadSingleVideo(node, xdDoc.NameTable);
 
                     return field;
